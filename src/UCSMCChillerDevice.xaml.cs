@@ -1,0 +1,23 @@
+using Aurora;
+using Aurora.Api;
+using Aurora.Api.Utility;
+using Aurora.View.Dialog;
+using Aurora.View.Dialog.Popup.Device.UC;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace AuroraChiller
+{
+    /// <summary>
+    /// UCSMCChillerDevice.xaml에 대한 상호 작용 논리
+    /// </summary>
+    public partial class UCSMCChillerDevice : UserControl
+    {
+        public UCSMCChillerDevice()
+        {
+            // This must run first so the elements declared in the XAML exist before anything uses
+            // them.
+            InitializeComponent();
+        }
+    }
+}
