@@ -127,11 +127,11 @@ namespace AuroraChiller
             return 0;
         }
 
-        public bool GetConnected()
+        public bool IsConnected()
         {
             if (!IsPortOpen())
             {
-                Log.E("SMC Chiller Serial Port is NOT Open!", "GetConnected");
+                Log.E("SMC Chiller Serial Port is NOT Open!", "IsConnected");
                 return false;
             }
 
@@ -670,8 +670,8 @@ namespace AuroraChiller
 
         /// <summary>
         /// Both limits are inclusive, and the sign only chooses Low or High. With target 20,
-        /// warning 5 and error 10: 25 is OK, 26 is Warning_HighTemp, 12 is Warning_LowTemp, and 31
-        /// is Error_HighTemp.
+        /// warning 5 and error 10: 25 is OK, 26 is WARNING_HIGH, 12 is WARNING_LOW, and 31 is
+        /// ERROR_HIGH.
         /// </summary>
         private static eTemperatureStatus ValidateTemp(Double targetTemp, Double currentTemp, double warningRange, double errorRange)
         {
@@ -683,9 +683,9 @@ namespace AuroraChiller
             // This assumes errorRange >= warningRange. If it is smaller, every deviation beyond
             // warningRange becomes an Error.
             if (Math.Abs(temperatureDifference) <= errorRange)
-                return (temperatureDifference < 0.0) ? eTemperatureStatus.Warning_LowTemp : eTemperatureStatus.Warning_HighTemp;
+                return (temperatureDifference < 0.0) ? eTemperatureStatus.WARNING_LOW : eTemperatureStatus.WARNING_HIGH;
             else
-                return (temperatureDifference < 0.0) ? eTemperatureStatus.Error_LowTemp : eTemperatureStatus.Error_HighTemp;
+                return (temperatureDifference < 0.0) ? eTemperatureStatus.ERROR_LOW : eTemperatureStatus.ERROR_HIGH;
         }
 
         public IMonitoringItems GetMonitoringItems()

@@ -1,8 +1,5 @@
 using Aurora;
 using Aurora.Api;
-using Aurora.Api.Utility;
-using Aurora.View.Dialog;
-using Aurora.View.Dialog.Popup.Device.UC;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,9 +1,6 @@
 using Aurora;
 using Aurora.Api;
-using Aurora.Api.Context;
 using Aurora.Api.Manager;
-using Aurora.Api.Result;
-using Aurora.Api.Types;
 using Aurora.View;
 using System;
 using System.Windows.Input;

@@ -100,6 +100,7 @@ namespace AuroraChiller
         WARNING_LOW,
         OK,
         WARNING_HIGH,
-        ERROR_HIGH
+        ERROR_HIGH,
+        Stop
     }
 }
