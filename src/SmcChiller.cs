@@ -641,30 +641,30 @@ namespace AuroraChiller
         {
             lock (LockThis)
             {
-                // In simple mode, temperatures are read one command at a time and the status is
-                // re-rated using the current config ranges. Otherwise a single register frame
-                // refreshes all the cached items.
+                // In simple mode, temperatures are read one command at a time. Otherwise a single
+                // register frame refreshes all the cached items. Either way the status is then
+                // re-rated using the current config ranges.
                 if (bIsSimpleCommMode)
                 {
                     Double cTemp;
                     if (GetCurrentTemp(1, out cTemp) == 0)
                     {
                     }
-
-                    //update warning/error range
-                    MonitoringItems.WarningRange = _Config.WarningRange;
-                    MonitoringItems.ErrorRange = _Config.ErrorRange;
-
-                    MonitoringItems.TempStatus = ValidateTemp(MonitoringItems.TargetTemp, MonitoringItems.CurrentTemp, MonitoringItems.WarningRange, MonitoringItems.ErrorRange);
-
-                    return 0;
+                }
+                else
+                {
+                    // The result of ReadRegister is not passed on. This path always returns 1,
+                    // and simple mode returns 0.
+                    ReadRegister();
                 }
 
-                // The result of ReadRegister is not passed on. This path always returns 1, and
-                // simple mode returns 0.
-                ReadRegister();
+                //update warning/error range
+                MonitoringItems.WarningRange = _Config.WarningRange;
+                MonitoringItems.ErrorRange = _Config.ErrorRange;
 
-                return 1;
+                MonitoringItems.TempStatus = ValidateTemp(MonitoringItems.TargetTemp, MonitoringItems.CurrentTemp, MonitoringItems.WarningRange, MonitoringItems.ErrorRange);
+
+                return bIsSimpleCommMode ? 0 : 1;
             }
         }
 
@@ -701,7 +701,7 @@ namespace AuroraChiller
             var requestMsg = new byte[LENGTH_READ_REGISTER_MSG];
             // The address and the fixed field go in as ASCII hex characters, and the same
             // characters are decoded to bytes to compute the LRC.
-            var splitStr = ConvertSlaveAddressIntToString(_Config.SlaveAddress) + "030000000B";
+            var splitStr = ConvertSlaveAddressIntToString(_Config.SlaveAddress) + "030000000C";
 
             var requestByteMsg = HexStringToByteArray(splitStr);
             var splitByte = Encoding.Default.GetBytes(splitStr);
@@ -744,12 +744,12 @@ namespace AuroraChiller
 
         private bool ParsingRegisterData(byte[] responseMsg)
         {
-            // Characters 3..4 of the reply must read "03" and 5..6 must read "16" in ASCII, or
-            // nothing is parsed and the cache keeps its old values.
+            // Characters 3..4 of the reply must read "03" and 5..6 must read "18" (24 bytes, the 12
+            // registers asked for) in ASCII, or nothing is parsed and the cache keeps its old values.
             if (responseMsg[3] != 0x30 || responseMsg[4] != 0x33)
                 return false;
 
-            if (responseMsg[5] != 0x31 || responseMsg[6] != 0x36)
+            if (responseMsg[5] != 0x31 || responseMsg[6] != 0x38)
                 return false;
 
             string msgString = Encoding.Default.GetString(responseMsg);
