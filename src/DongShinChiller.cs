@@ -242,6 +242,17 @@ namespace AuroraChiller
 
 
 				string str = string.Empty;
+				// The reply reads like the set frames: STX, "01", a length digit, that many data
+				// characters, CR.
+				byte[] reply = new byte[16];
+				if (Write(buffer, 0))
+				{
+					int count = ReadMessage(reply, BYTE_STX, BYTE_CR);
+					if (count == 5 + reply[3] - BYTE_0)
+					{
+						str = System.Text.Encoding.Default.GetString(reply, 4, count - 5);
+					}
+				}
 
 				return str;
 			}
@@ -284,7 +295,8 @@ namespace AuroraChiller
 			}
 			
 			int nCntPoint = 0;
-			int nPos = 0;
+			// Digits taken with a leading zero count, so the '.' of "05.3" sits after a digit.
+			int nPos = idx > 0 && IsDigit(values[idx - 1]) ? 1 : 0;
 			for (; idx < values.Length; ++nPos)
 			{
 				if (!IsDigit(values[idx]))

@@ -1,0 +1,91 @@
+using System;
+using System.Linq;
+using ChillerDevice;
+using Xunit;
+
+namespace AuroraChiller.Tests
+{
+    public class DongShinChillerTests : IDisposable
+    {
+        readonly DongShinChiller _Chiller = new DongShinChiller(Rig<DongShinChillerDevice>.DEVICE_ID);
+        readonly Rig<DongShinChillerDevice> _Rig;
+
+        public DongShinChillerTests()
+        {
+            _Rig = new Rig<DongShinChillerDevice>(port => new DongShinChillerDevice(port), _Chiller, DongShinChillerBase.Config.CreateDefault());
+        }
+
+        public void Dispose()
+        {
+            _Rig.Dispose();
+        }
+
+        string[] Items => _Rig.Device.Items;
+
+        [Fact]
+        public void SettersReachTheDevice()
+        {
+            Assert.Equal(0, _Rig.Activate());
+
+            Assert.True(_Chiller.SetCooling(true));
+            Assert.True(_Chiller.SetTargetTemp(-5.3));
+            Assert.True(_Chiller.SetLowTemp1(10.0));
+            Assert.True(_Chiller.SetLowTemp2(12.5));
+            Assert.True(_Chiller.SetHighTemp1(25.0));
+            Assert.True(_Chiller.SetHighTemp2(27.5));
+
+            // A set gets no reply: the query that follows each one waits for its own.
+            Assert.Equal(27.5, _Chiller.GetHighTemp2());
+            Assert.Equal(new[] { "-1", "-05.3", "+10.0", "+12.5", "+25.0", "+27.5" }, Items.Skip(1).Take(6));
+        }
+
+        [Fact]
+        public void GettersReadBackWhatWasSetAndWhatTheDeviceHolds()
+        {
+            Items[DongShinChiller.OP_GET_CURRENT_TEMP] = "+21.5";
+            Items[DongShinChiller.OP_GET_ERROR] = "1";
+            Assert.Equal(0, _Rig.Activate());
+
+            _Chiller.SetCooling(true);
+            _Chiller.SetTargetTemp(5.3);
+            _Chiller.SetLowTemp1(-2.0);
+            _Chiller.SetLowTemp2(3.5);
+            _Chiller.SetHighTemp1(30.0);
+            _Chiller.SetHighTemp2(35.5);
+
+            Assert.Equal(-1, _Chiller.GetCoolingOnStatus());
+            Assert.Equal(5.3, _Chiller.GetTargetTemp());
+            Assert.Equal(-2.0, _Chiller.GetLowTemp1());
+            Assert.Equal(3.5, _Chiller.GetLowTemp2());
+            Assert.Equal(30.0, _Chiller.GetHighTemp1());
+            Assert.Equal(35.5, _Chiller.GetHighTemp2());
+            Assert.Equal(21.5, _Chiller.GetCurrentTemp());
+            Assert.Equal(1, _Chiller.GetError());
+
+            _Chiller.SetCooling(false);
+            Assert.Equal(1, _Chiller.GetCoolingOnStatus());
+        }
+
+        [Theory]
+        [InlineData("1.2.3")]
+        [InlineData(".5")]
+        [InlineData("5.")]
+        [InlineData("2x")]
+        public void AReplyThatIsNoNumberGivesNoReading(string data)
+        {
+            Items[DongShinChiller.OP_GET_CURRENT_TEMP] = data;
+            Items[DongShinChiller.OP_GET_ERROR] = data;
+            Assert.Equal(0, _Rig.Activate());
+
+            Assert.Equal(-1000000.0, _Chiller.GetCurrentTemp());
+            Assert.Equal(-1000000, _Chiller.GetError());
+        }
+
+        [Fact]
+        public void APortThatIsNotOpenGivesNoReading()
+        {
+            Assert.Equal(-1000000.0, _Chiller.GetTargetTemp());
+            Assert.Equal(-1000000, _Chiller.GetCoolingOnStatus());
+        }
+    }
+}
