@@ -16,5 +16,13 @@ namespace AuroraChiller
             // them.
             InitializeComponent();
         }
+
+        /// <summary>
+        /// Hands the visibility to the view model, which polls the device only while it is shown.
+        /// </summary>
+        private void OnIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            (DataContext as UCSMCChillerDeviceViewModel)?.CMD_VisibleChanged.Execute(e.NewValue);
+        }
     }
 }

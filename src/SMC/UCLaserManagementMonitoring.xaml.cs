@@ -15,5 +15,13 @@ namespace AuroraChiller.SMC
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// Hands the visibility to the view model, which polls the chiller only while it is shown.
+        /// </summary>
+        private void OnIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            (DataContext as UCLaserManagementMonitoringViewModel)?.CMD_VisibleChanged.Execute(e.NewValue);
+        }
     }
 }
