@@ -34,7 +34,7 @@ namespace AuroraChiller.Tests
             Assert.True(_Chiller.SetHighTemp1(25.0));
             Assert.True(_Chiller.SetHighTemp2(27.5));
 
-            // A set gets no reply: the query that follows each one waits for its own.
+            // Sets get no reply; a query after them makes sure the device has read them.
             Assert.Equal(27.5, _Chiller.GetHighTemp2());
             Assert.Equal(new[] { "-1", "-05.3", "+10.0", "+12.5", "+25.0", "+27.5" }, Items.Skip(1).Take(6));
         }

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using Aurora.Api.Devices;
 using ChillerDevice;
 using Xunit;
 
@@ -117,7 +118,7 @@ namespace AuroraChiller.Tests
         public void SimulationOpensNoPortAndReadsNearTheSetTemperature()
         {
             _Config.IsSimul = true;
-            ((Aurora.Api.Devices.SerialConnConfig)_Config.ConnConfig).PortName = null;
+            ((SerialConnConfig)_Config.ConnConfig).PortName = null;
             Assert.Equal(0, _Rig.Activate());
             Assert.False(_Chiller.IsConnected());
 
@@ -151,7 +152,7 @@ namespace AuroraChiller.Tests
         [InlineData(true)]
         public void AReplyWithAWrongBccOrWithNakFails(bool nak)
         {
-            // A line that answers every frame with one fixed simple-protocol reply.
+            // A line that gives one fixed simple-protocol reply to the save frame.
             var reply = Encoding.ASCII.GetBytes("\x02" + "01\x06STR00000\x03 ");
             if (nak)
             {
@@ -163,7 +164,7 @@ namespace AuroraChiller.Tests
                 reply[13] ^= 0xFF;
             var line = new TcpListener(IPAddress.Loopback, 0);
             line.Start();
-            ((Aurora.Api.Devices.SerialConnConfig)_Config.ConnConfig).PortName = "127.0.0.1:" + ((IPEndPoint)line.LocalEndpoint).Port;
+            ((SerialConnConfig)_Config.ConnConfig).PortName = "127.0.0.1:" + ((IPEndPoint)line.LocalEndpoint).Port;
             try
             {
                 Assert.Equal(0, _Rig.Activate());
