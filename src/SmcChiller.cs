@@ -96,7 +96,7 @@ namespace AuroraChiller
 
             // 에뮬레이터 사용 시 포트 여는 동작 없음
             if (IsSimul)
-                return 0;
+                return Init();
 
             // Serial 포트 열기
             var ret = Open(_Config.ConnConfig as SerialConnConfig);
@@ -161,9 +161,9 @@ namespace AuroraChiller
 
         public bool GetChillerRunningFlag()
         {
-            // Bit 0x0002 of the last status word parsed from the register frame is the run flag.
+            // Bit 0x0001 of the last status word parsed from the register frame is the run flag.
             // It reflects the most recent UpdateMonitoringItems, not a fresh read.
-            bool bChillerRunFlag = (((MonitoringItems.Status & 0x0002) > 0 ? 1 : 0) == 1) ? true : false;
+            bool bChillerRunFlag = (((MonitoringItems.Status & 0x0001) > 0 ? 1 : 0) == 1) ? true : false;
             return bChillerRunFlag;
         }
 
@@ -811,17 +811,15 @@ namespace AuroraChiller
 
         private int ReadRegister()
         {
-            // The port check comes before the simulation check, so in simulation (no port opened)
-            // this returns the connection error, not 0.
+            // 에뮬레이터 사용 시 포트 여는 동작 없음
+            if (IsSimul)
+                return 0;
+
             if (!IsPortOpen())
             {
                 Log.E("Serial Port is NOT Open!", "ReadRegister");
                 return -4000000;     // error: connection error
             }
-
-            // 에뮬레이터 사용 시 포트 여는 동작 없음
-            if (IsSimul)
-                return 0;
 
             int ret;
 
@@ -855,7 +853,7 @@ namespace AuroraChiller
             return 0;
         }
 
-        private bool ReadAllRequestStatus(string strReg, string strValue, string strFunc)
+        private bool ReadAllRequestStatus(string strReg, string strValue, string strFunc, string bitValue)
         {
             if (!IsPortOpen())
             {
@@ -883,9 +881,7 @@ namespace AuroraChiller
                         return false;    // unknown error
                     }                    
 
-                    // strValue is parsed as decimal here, although SetAllRequest formats its own
-                    // values as hex. Digits 0..9 read the same either way.
-                    return ParsingAllRequestData(responseMsg, Convert.ToInt32(strValue));
+                    return ParsingAllRequestData(responseMsg, Convert.ToInt32(bitValue));
                 }
             }
 
@@ -912,11 +908,11 @@ namespace AuroraChiller
             if (IsSimul)
                 return false;
 
-            string strReg = "04";
-            string strValue = bitValue;
+            string strReg = "03";
+            string strValue = "0001";
             string strFunc = "000C";
 
-            return ReadAllRequestStatus(strReg, strValue, strFunc);
+            return ReadAllRequestStatus(strReg, strValue, strFunc, bitValue);
         }
 
         public int SetRunStart(bool bStart)
@@ -1102,7 +1098,7 @@ namespace AuroraChiller
         {
             //01 06 005C 0012 (18도) checksum 11
             //01 06 005E 00C8 (200으로 설정 쓰기시 사용*10) checksum 61         
-            string splitStr = ConvertSlaveAddressIntToString(_Config.SlaveAddress) + "06" + Func + value;
+            string splitStr = ConvertSlaveAddressIntToString(_Config.SlaveAddress) + Reg + Func + value;
           
             var requestMsg = new byte[LENGTH_READ_REGISTER_MSG];
 

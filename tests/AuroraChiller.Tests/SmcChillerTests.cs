@@ -73,13 +73,18 @@ namespace AuroraChiller.Tests
             _Chiller.SetRunStart(true);
             Assert.Equal(1, Registers[SmcChillerDevice.REG_RUN]);
             Assert.Equal(1, Poll().Status & 1);
+            Assert.True(_Chiller.GetChillerRunningFlag());
+            Assert.True(_Chiller.GetAllRequestStatus("0"));
 
             _Chiller.SetRunStart(false);
             Assert.Equal(0, Registers[SmcChillerDevice.REG_RUN]);
             Assert.Equal(0, Poll().Status & 1);
+            Assert.False(_Chiller.GetChillerRunningFlag());
+            Assert.False(_Chiller.GetAllRequestStatus("0"));
 
             _Chiller.RequestTest();
             Assert.Equal(2, Registers[SmcChillerDevice.REG_RUN]);
+            Assert.True(_Chiller.GetAllRequestStatus("1"));
         }
 
         [Fact]
@@ -121,6 +126,8 @@ namespace AuroraChiller.Tests
             ((SerialConnConfig)_Config.ConnConfig).PortName = null;
             Assert.Equal(0, _Rig.Activate());
             Assert.False(_Chiller.IsConnected());
+            Assert.Equal(0, _Chiller.GetTargetTemp(1, out double start));
+            Assert.Equal(10.0, start);
 
             Assert.Equal(0, _Chiller.SetTargetTemp(30.0));
             Assert.Equal(0, _Chiller.GetTargetTemp(1, out double target));
