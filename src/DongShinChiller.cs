@@ -110,26 +110,29 @@ namespace AuroraChiller
 
 			lock (this.LockThis)
 			{
+				byte[] cmds = System.Text.Encoding.Default.GetBytes(cmd);
+				// Only set codes "12".."16" take a temperature; anything else, including "11", is
+				// refused before a frame is built.
+				if (cmds[0] != BYTE_1 || !(cmds[1] >= (int)'2' && cmds[1] <= (int)'6'))
+				{
+					return false;
+				}
+				// Formats the magnitude with one decimal and at least two integer digits, with a '.'
+				// whatever the culture, so 5.3 becomes "05.3" and 23.5 becomes "23.5". A value of 100
+				// or more gives five bytes, which the four value bytes cannot carry, and is refused.
+				byte[] values = System.Text.Encoding.Default.GetBytes(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:00.0}", System.Math.Abs(value)));
+				if (values.Length != 4)
+				{
+					return false;
+				}
+
+				// Frame layout: STX, two command bytes, '5', sign, four value bytes, CR. For example,
+				// SetTargetTemp(-5.3) sends STX "12" "5" "-" "05.3" CR.
+				byte[] buffer = new byte[10] { BYTE_STX, cmds[0], cmds[1], BYTE_5, value < 0 ? System.Convert.ToByte('-') : System.Convert.ToByte('+'),
+					values[0], values[1], values[2], values[3], BYTE_CR };
+
+				return Write(buffer, 0);
 			}
-
-			byte[] cmds = System.Text.Encoding.Default.GetBytes(cmd);
-			// Only set codes "12".."16" take a temperature; anything else, including "11", is
-			// refused before a frame is built.
-			if (cmds[0] != BYTE_1 || !(cmds[1] >= (int)'2' && cmds[1] <= (int)'6'))
-			{
-				return false;
-			}
-			// Formats the magnitude with one decimal and at least two integer digits, so 5.3
-			// becomes "05.3" and 23.5 becomes "23.5". A value of 100 or more gives five bytes, and
-			// only the first four are sent.
-			byte[] values = System.Text.Encoding.Default.GetBytes(string.Format("{0:00.0}", System.Math.Abs(value)));
-
-			// Frame layout: STX, two command bytes, '5', sign, four value bytes, CR. For example,
-			// SetTargetTemp(-5.3) sends STX "12" "5" "-" "05.3" CR.
-			byte[] buffer = new byte[10] { BYTE_STX, cmds[0], cmds[1], BYTE_5, value < 0 ? System.Convert.ToByte('-') : System.Convert.ToByte('+'),
-				values[0], values[1], values[2], values[3], BYTE_CR };
-
-			return Write(buffer, 0);
 		}
 		/// <summary>
 		/// The bool overload builds a single-character value frame and serves only cooling on/off.
@@ -207,7 +210,7 @@ namespace AuroraChiller
 			string str = GetValueString(cmd, code);
 			if (CheckNumberString(str))
 			{
-				return System.Convert.ToDouble(str);
+				return System.Convert.ToDouble(str, System.Globalization.CultureInfo.InvariantCulture);
 			}
 			return -1000000.0;
 		}
@@ -276,12 +279,17 @@ namespace AuroraChiller
 			{
 				++idx;
 			}
+			// A sign alone is no number.
+			if (idx >= values.Length)
+			{
+				return false;
+			}
 
 			// A leading zero must be followed by '.' or a digit, so "0.5" and "05" pass but "0x"
-			// fails.
+			// fails; a zero alone, signed or not, passes.
 			if (values[idx] == '0')
 			{
-				if (values.Length == 1)
+				if (values.Length == idx + 1)
 				{
 					return true;
 				}

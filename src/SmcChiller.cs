@@ -252,8 +252,8 @@ namespace AuroraChiller
             {
                 // CMD Read Request
                 byte[] requestMsg = CreateReadRequestMsg(cmd);
-                // If Write fails, nothing is read, readData stays 0.0 and the method still returns
-                // 0.
+                // If Write fails, nothing is read, readData stays 0.0 and the connection error is
+                // returned.
                 if (Write(requestMsg))
                 {
                     // CMD Read Response
@@ -278,6 +278,8 @@ namespace AuroraChiller
                     // Data 추출
                     readData = ExtractDoubleData(responseMsg);
                 }
+                else
+                    return -4000000;     // error: connection error
             }
 
             return 0;
@@ -298,7 +300,8 @@ namespace AuroraChiller
             {
                 // CMD Read Request
                 byte[] requestMsg = CreateReadRequestMsg(cmd);
-                // As in ReadDoubleData, a failed Write leaves readData at 0 and returns 0.
+                // As in ReadDoubleData, a failed Write leaves readData at 0 and returns the
+                // connection error.
                 if (Write(requestMsg))
                 {
                     // CMD Read Response
@@ -321,6 +324,8 @@ namespace AuroraChiller
                     // Data 추출
                     readData = ExtractIntData(responseMsg);
                 }
+                else
+                    return -4000000;     // error: connection error
             }
 
             return 0;
@@ -350,7 +355,7 @@ namespace AuroraChiller
         public int SetKeyLockSetting(int settingValue)
         {
             // The value is sent as four decimal digits, so it must be between 0 and 9999 to fit
-            // the 4-byte data field.
+            // the four integer places of the data field.
             return SetData(CMD_LOC, ConvertDataIntToString(settingValue));
         }
 
@@ -386,6 +391,8 @@ namespace AuroraChiller
                         return -1000000;    // unknown error
                     }
                 }
+                else
+                    return -4000000;     // error: connection error
             }
 
             return 0;
@@ -393,7 +400,7 @@ namespace AuroraChiller
 
         private byte[] CreateWriteRequestMsg(String cmd, String writeData)
         {
-            // Write frame: STX, 2 address chars, 'W', 3 command chars, 4 data chars, then ETX at
+            // Write frame: STX, 2 address chars, 'W', 3 command chars, 5 data chars, then ETX at
             // index 12, for 13 bytes before the BCC.
             var requestMsg = new byte[LENGTH_WRITE_REQUEST_MSG];
             var cmdBytes = Encoding.Default.GetBytes(cmd);
@@ -403,8 +410,10 @@ namespace AuroraChiller
             Array.Copy(slaveAddressBytes, 0, requestMsg, 1, LENGTH_SLAVE_ADDRESS);
             requestMsg[3] = BYTE_REQ_WRITE;
             Array.Copy(cmdBytes, 0, requestMsg, 4, LENGTH_CMD);
-            // The data string must be at least 4 bytes. Array.Copy throws if it is shorter.
+            // The data string must be at least 4 bytes. Array.Copy throws if it is shorter. They are
+            // the four integer places; the tenth after them is '0'.
             Array.Copy(writeDataBytes, 0, requestMsg, 4 + LENGTH_CMD, LENGTH_DATA);
+            requestMsg[4 + LENGTH_CMD + LENGTH_DATA_INTEGER] = BYTE_0;
             requestMsg[requestMsg.Length - 1] = BYTE_ETX;
             requestMsg = AppendBcc(requestMsg);
 
@@ -449,6 +458,8 @@ namespace AuroraChiller
                         return -1000000;    // unknown error
                     }
                 }
+                else
+                    return -4000000;     // error: connection error
             }
 
             return 0;
@@ -848,6 +859,8 @@ namespace AuroraChiller
                     if (ParsingRegisterData(responseMsg) == false)
                         return -1000000;
                 }
+                else
+                    return -4000000;     // error: connection error
             }
 
             return 0;
@@ -921,11 +934,10 @@ namespace AuroraChiller
             if (IsSimul)
                 return 0;
 
-            // The result of SetAllRequest is ignored, so this returns 0 even when the write fails.
-            if (bStart) SetAllRequest(1);
-            else SetAllRequest(0);
-
-            return 0;
+            // The result of SetAllRequest is passed on, so a failed write is not taken as a start
+            // or stop.
+            if (bStart) return SetAllRequest(1);
+            else return SetAllRequest(0);
         }
 
         public int RequestTest()
@@ -934,8 +946,7 @@ namespace AuroraChiller
             if (IsSimul)
                 return 0;
 
-            SetAllRequest(2);
-            return 0;
+            return SetAllRequest(2);
         }
 
         public int SetTargetTemp(double value)
@@ -1014,6 +1025,8 @@ namespace AuroraChiller
                         return -1000000;    // unknown error
                     }
                 }
+                else
+                    return -4000000;     // error: connection error
             }
 
             return 0;
@@ -1048,6 +1061,8 @@ namespace AuroraChiller
                         return -1000000;    // unknown error
                     }
                 }
+                else
+                    return -4000000;     // error: connection error
             }
 
             return 0;
@@ -1088,6 +1103,8 @@ namespace AuroraChiller
                     if (ParsingRegisterData(responseMsg) == false)
                         return -1000000;
                 }
+                else
+                    return -4000000;     // error: connection error
             }
 
             return 0;

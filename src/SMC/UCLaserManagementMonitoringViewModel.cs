@@ -65,9 +65,12 @@ namespace AuroraChiller.SMC
             if (!Chiller.IsActivated || !Chiller.IsConnected())
                 return;
 
-            // The returned code is ignored, so curTemp is written even when the read fails.
+            // A failed read leaves the last shown value in place, as a disconnected chiller does.
             var ret = Chiller.GetCurrentTemp(1, out var curTemp);
-		LaserManagementList[0].CurrentValue = curTemp;
+            if (ret != 0)
+                return;
+		// The item shows the days left until the coolant change, as the chiller panel counts them.
+		LaserManagementList[0].CurrentValue = _ChillerSetting.WATER_TIME_MAX - (int)(DateTime.Now - _ChillerSetting.GetChillerCurrentValue(Chiller.DeviceNo).CHILLER_LAST_COOLANT_CHANGED).TotalDays;
 		// Thresholds are re-read every tick so that setting changes show up without rebuilding the
 		// list.
 		LaserManagementList[0].MaxValue = _ChillerSetting.WATER_TIME_MAX;

@@ -86,9 +86,10 @@ namespace ChillerDevice
         }
 
         /// <summary>
-        /// STX, address, 'R' or 'W', three command letters, on a write four data characters and the
-        /// place of a fifth that SmcChiller leaves empty, ETX, BCC. The reply is STX, address, ACK, command, five data characters (four integer digits
-        /// and a tenth), ETX, BCC; a refusal puts NAK and the error digit at positions 3 and 4.
+        /// STX, address, 'R' or 'W', three command letters, on a write five data characters (four
+        /// integer digits and a tenth), ETX, BCC. The reply is STX, address, ACK, command, five data
+        /// characters as on a write, ETX, BCC; a refusal puts NAK and the error digit at positions 3
+        /// and 4. The key lock is 0 or 1, with a tenth of 0.
         /// </summary>
         byte[] AnswerSimple(byte[] frame, byte bcc)
         {
@@ -103,7 +104,7 @@ namespace ChillerDevice
             else if (text[3] == 'W' && cmd == "LOC" && frame.Length == 13)
             {
                 int value = int.Parse(text.Substring(7, 4));
-                if (value == 0 || value == 1)
+                if ((value == 0 || value == 1) && text[11] == '0')
                     KeyLock = value;
                 else
                     error = '1';                        // OutOfSetRange

@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using ChillerDevice;
 using Xunit;
 
@@ -64,6 +66,29 @@ namespace AuroraChiller.Tests
 
             _Chiller.SetCooling(false);
             Assert.Equal(1, _Chiller.GetCoolingOnStatus());
+            Items[DongShinChiller.OP_GET_ERROR] = "-0";
+            Assert.Equal(0, _Chiller.GetError());
+        }
+
+        [Fact]
+        public void ValuesGoAndComeBackWithAPointInAnyCultureAndOneOf100OrMoreIsRefused()
+        {
+            Assert.Equal(0, _Rig.Activate());
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.True(_Chiller.SetTargetTemp(-5.3));
+                Assert.Equal(-5.3, _Chiller.GetTargetTemp());
+                Assert.Equal("-05.3", Items[DongShinChiller.OP_GET_TARGET_TEMP]);
+
+                Assert.False(_Chiller.SetHighTemp1(100.0));
+                Assert.Equal("+00.0", Items[DongShinChiller.OP_GET_HIGH_TEMP1]);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Theory]
@@ -71,6 +96,7 @@ namespace AuroraChiller.Tests
         [InlineData(".5")]
         [InlineData("5.")]
         [InlineData("2x")]
+        [InlineData("+")]
         public void AReplyThatIsNoNumberGivesNoReading(string data)
         {
             Items[DongShinChiller.OP_GET_CURRENT_TEMP] = data;

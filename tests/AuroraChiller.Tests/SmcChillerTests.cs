@@ -3,6 +3,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using Aurora.Api.Devices;
 using ChillerDevice;
 using Xunit;
@@ -68,9 +69,10 @@ namespace AuroraChiller.Tests
         [Fact]
         public void RunStartAndStopReachTheRunCommandAndTheRunBit()
         {
+            Assert.Equal(-4000000, _Chiller.SetRunStart(true));
             Assert.Equal(0, _Rig.Activate());
 
-            _Chiller.SetRunStart(true);
+            Assert.Equal(0, _Chiller.SetRunStart(true));
             Assert.Equal(1, Registers[SmcChillerDevice.REG_RUN]);
             Assert.Equal(1, Poll().Status & 1);
             Assert.True(_Chiller.GetChillerRunningFlag());
@@ -169,9 +171,7 @@ namespace AuroraChiller.Tests
             reply[13] = reply.Take(13).Aggregate((byte)0, (bcc, b) => (byte)(bcc ^ b));
             if (!nak)
                 reply[13] ^= 0xFF;
-            var line = new TcpListener(IPAddress.Loopback, 0);
-            line.Start();
-            ((SerialConnConfig)_Config.ConnConfig).PortName = "127.0.0.1:" + ((IPEndPoint)line.LocalEndpoint).Port;
+            var line = Line();
             try
             {
                 Assert.Equal(0, _Rig.Activate());
@@ -186,6 +186,39 @@ namespace AuroraChiller.Tests
             {
                 line.Stop();
             }
+        }
+
+        [Fact]
+        public void ALineThatDropsFailsTheExchange()
+        {
+            var line = Line();
+            try
+            {
+                Assert.Equal(0, _Rig.Activate());
+                using (var client = line.AcceptTcpClient())
+                {
+                    client.Client.LingerState = new LingerOption(true, 0);
+                }
+                Thread.Sleep(200);
+
+                Assert.Equal(-4000000, _Chiller.ReadKeyLockSetting(out _));
+                Assert.Equal(-4000000, _Chiller.SaveData());
+            }
+            finally
+            {
+                line.Stop();
+            }
+        }
+
+        /// <summary>
+        /// A line on a free port of this machine, where the driver's port points.
+        /// </summary>
+        TcpListener Line()
+        {
+            var line = new TcpListener(IPAddress.Loopback, 0);
+            line.Start();
+            ((SerialConnConfig)_Config.ConnConfig).PortName = "127.0.0.1:" + ((IPEndPoint)line.LocalEndpoint).Port;
+            return line;
         }
     }
 }

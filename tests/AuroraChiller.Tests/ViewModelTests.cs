@@ -71,19 +71,19 @@ namespace AuroraChiller.Tests
         }
 
         [Fact]
-        public void LaserManagementPanelTakesTheSettingLimitsAndTheChillerTemperatureWhileVisible()
+        public void LaserManagementPanelTakesTheSettingLimitsAndTheCoolantDaysLeftWhileVisible()
         {
             var vm = new UCLaserManagementMonitoringViewModel(_Rig.Aurora, Rig<SmcChillerDevice>.DEVICE_ID, SETTING_ID);
             var setting = (ChillerSetting)_Rig.Aurora.SettingEntry[SETTING_ID];
             setting.WATER_TIME_MAX = 365;
             setting.WATER_TIME_2 = 300;
-            _Chiller.UpdateMonitoringItems();
+            setting.GetChillerCurrentValue(0).CHILLER_LAST_COOLANT_CHANGED = DateTime.Now.AddDays(-65);
 
             vm.CMD_VisibleChanged.Execute(true);
             var item = vm.LaserManagementList[0];
-            RunDispatcherUntil(() => item.CurrentValue == 23.5 && item.MaxValue == 365);
+            RunDispatcherUntil(() => item.CurrentValue != 0 && item.MaxValue == 365);
 
-            Assert.Equal(23.5, item.CurrentValue);
+            Assert.Equal(300.0, item.CurrentValue);
             Assert.Equal(new[] { 90.0, 300.0, 365.0 }, new[] { item.Warning1, item.Warning2, item.MaxValue });
             vm.CMD_VisibleChanged.Execute(false);
         }
